@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -45,8 +46,8 @@ public abstract class Game
         Program.lander.GetComponent<Rigidbody>().velocity = new Vector3(0f, -speed, 0f);
     }
 
-    protected static T Field<T>(object target, string name)
+    protected static FieldInfo Field(object target, string name)
     {
-        return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
     }
 }

@@ -75,7 +75,7 @@ public class JobTests : Game
         Assert.All(InPlay, p => Assert.Equal(p.getPointValue() + "x", p.textObject.text));
         Assert.All(InPlay, p => Assert.InRange(p.getPointValue(), 2, 5));
         foreach (string city in new[] { "cityLeft", "cityRight" }) {
-            TextAnimation[] copies = Field<GameObject>(Engine, city).GetComponent<UpdateCityValues>().textAnimationList;
+            TextAnimation[] copies = ((GameObject)Field(Engine, city).GetValue(Engine)).GetComponent<UpdateCityValues>().textAnimationList;
             for (int i = 0; i < copies.Length; i++) {
                 Assert.Equal(Engine.landingPlaces[i].isItInGame(), copies[i].textObject.enabled);
                 if (copies[i].isItInGame()) Assert.Equal(Engine.landingPlaces[i].textObject.text, copies[i].textObject.text);
@@ -192,17 +192,17 @@ public class JobTests : Game
         TextAnimation place = InPlay[0];
         int points = 50 * place.getPointValue();
         Drop(place.transform.position.x, 40f);
-        Run("wait 6", "continue", "press both", "wait 1");
+        Run("wait 6", "continue", "press both", "wait 6");
         Assert.False(Engine.goLandingScreen.activeSelf);
         Assert.True(Lander.position.y > 1000f);
-        Assert.Equal("0:03", Engine.txtTime.text);
+        Assert.Equal("0:08", Engine.txtTime.text);
         Drop(place.transform.position.x, 40f, 50f);
         Run("wait 2", "retry");
         Assert.False(Engine.goGameOverScreen.activeSelf);
         Assert.Equal(1000f, Lander.position.y, 0);
         Assert.Equal("0:00", Engine.txtTime.text);
         Assert.Equal("100 %", Engine.txtFuel.text);
-        Assert.Equal(0, Field<int>(Engine, "actualScore"));
+        Assert.Equal(0, Field(Engine, "actualScore").GetValue(Engine));
         Assert.True(GameObject.Find("HintText").GetComponent<Text>().color.a > 2f);
         Run("menu");
         Assert.Equal("scene 0, menu: Play | More Games", Program.State());
