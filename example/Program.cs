@@ -5,6 +5,7 @@
  * into the keys and button clicks a player would give. `--seed N` fixes the random draws.
  */
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -48,41 +49,40 @@ public static class Program
         Player.Frame();
     }
 
+    // The commands a player gives, each with the scene it belongs to.
+    static readonly Dictionary<string, (int scene, Action run)> commands = new Dictionary<string, (int scene, Action run)> {
+        ["play"] = (0, () => menuCamera.OnPlayClick()),
+        ["moregames"] = (0, () => menuCamera.OnMoreGames()),
+        ["left"] = (1, () => Player.SetAxis("Horizontal", -1f)),
+        ["right"] = (1, () => Player.SetAxis("Horizontal", 1f)),
+        ["up"] = (1, () => Player.SetAxis("Vertical", 1f)),
+        ["down"] = (1, () => Player.SetAxis("Vertical", -1f)),
+        ["none"] = (1, () => { Player.SetAxis("Horizontal", 0f); Player.SetAxis("Vertical", 0f); }),
+        ["press left"] = (1, () => lander.onLeftClick()),
+        ["press right"] = (1, () => lander.onRightClick()),
+        ["press both"] = (1, () => { lander.onLeftClick(); lander.onRightClick(); }),
+        ["release"] = (1, () => lander.onLeftRelease()),
+        ["continue"] = (1, () => engine.OnContinueClick()),
+        ["retry"] = (1, () => engine.OnRetryClick()),
+        ["menu"] = (1, () => engine.OnMenuClick()),
+    };
+
     // Runs one command, then a frame (two when a scene loads, so that it has started), and
     // answers with the state.
     public static string Execute(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string command = string.Join(" ", words);
-        float seconds = 0f;
-        if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
-            command = "wait";
+        if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) {
+            Player.Run(seconds);
+            return State();
         }
-        bool inMenu = command == "play" || command == "moregames";
-        if (command == "wait" || (inMenu ? scene == 0 : scene == 1)) {
-            switch (command) {
-                case "play": menuCamera.OnPlayClick(); break;
-                case "moregames": menuCamera.OnMoreGames(); break;
-                case "left": Player.SetAxis("Horizontal", -1f); break;
-                case "right": Player.SetAxis("Horizontal", 1f); break;
-                case "up": Player.SetAxis("Vertical", 1f); break;
-                case "down": Player.SetAxis("Vertical", -1f); break;
-                case "none": Player.SetAxis("Horizontal", 0f); Player.SetAxis("Vertical", 0f); break;
-                case "press left": lander.onLeftClick(); break;
-                case "press right": lander.onRightClick(); break;
-                case "press both": lander.onLeftClick(); lander.onRightClick(); break;
-                case "release": lander.onLeftRelease(); break;
-                case "continue": engine.OnContinueClick(); break;
-                case "retry": engine.OnRetryClick(); break;
-                case "menu": engine.OnMenuClick(); break;
-                case "wait": Player.Run(seconds); return State();
-                default: return "unknown command: " + line;
-            }
-        } else if (!inMenu && !new[] { "left", "right", "up", "down", "none", "press left", "press right", "press both", "release", "continue", "retry", "menu" }.Contains(command)) {
+        if (!commands.TryGetValue(string.Join(" ", words), out (int scene, Action run) command)) {
             return "unknown command: " + line;
-        } else {
-            return "not in the " + (inMenu ? "menu" : "game");
         }
+        if (command.scene != scene) {
+            return "not in the " + (command.scene == 0 ? "menu" : "game");
+        }
+        command.run();
         int before = scene;
         Player.Frame();
         if (scene != before) Player.Frame();
