@@ -30,7 +30,7 @@ namespace UnityEngine
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
-    public enum SystemLanguage { English = 10, Portuguese = 28, Spanish = 34, Unknown = 42 }
+    public enum SystemLanguage { English, Portuguese, Spanish, Unknown }
 
     public static class Application
     {

@@ -237,7 +237,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         internal Vector3 lossyScale {
             get { return parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
