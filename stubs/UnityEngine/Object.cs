@@ -12,9 +12,8 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        string objectName;
 
-        public virtual string name { get { return objectName; } set { objectName = value; } }
+        public virtual string name { get; set; }
 
         // As in Unity, a destroyed object compares equal to null.
         public static bool operator ==(Object a, Object b)
