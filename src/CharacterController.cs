@@ -225,7 +225,7 @@ public class CharacterController : MonoBehaviour
 		rBody.velocity = vel;
 
 		// Gravidade
-		rBody.AddForce (Vector3.down * 10f * Time.deltaTime);		
+		rBody.AddForce (Vector3.down * 10f);		
 
 		// Chama metodo que realiza a rotação do corpo todo do helicopter
 		RotateChopter ();

@@ -25,7 +25,7 @@ public class Enemy : MonoBehaviour
         LayerMask.GetMask("referenceSphere");
         animator = gameObject.GetComponent<Animator>();
         pos = new Vector3(2.297f, 1.991f, 0.346f);
-        rot = new Quaternion(0f, 0f, 0f, 0f);
+        rot = Quaternion.identity;
     }
 
     // Update is called once per frame
@@ -37,7 +37,7 @@ public class Enemy : MonoBehaviour
     // Check Target with Raycast
     void CheckTarget()
     {
-        hitting = Physics.Raycast(gameObject.transform.position, (target.transform.position - gameObject.transform.position), out targetLine, Mathf.Infinity);
+        hitting = Physics.Raycast(gameObject.transform.position, (target.transform.position - gameObject.transform.position), out targetLine, SHOT_DISTANCE);
         if (hitting) {
             hitting = targetLine.collider.tag == "Player";
         }

@@ -205,7 +205,7 @@ public class Engine : MonoBehaviour {
 
         // Prepara as cidades laterais
         Vector3 pos = new Vector3(-10324f, 0f, 0f);
-        Quaternion rot = new Quaternion(0, 0, 0, 0);
+        Quaternion rot = Quaternion.identity;
         if (cityLeft == null) {
             cityLeft = Instantiate(Resources.Load("WarCity"), pos, rot) as GameObject;
         }

@@ -15,7 +15,7 @@ public class MovingCar : MonoBehaviour {
     private float journeyLength;
 
     Vector3 pos = new Vector3(-440f, -93f, 260f);
-    Quaternion rot = new Quaternion(0f, 0f, 0f, 0f);
+    Quaternion rot = Quaternion.identity;
 
     // Use this for initialization
 	void Start () {
@@ -41,6 +41,7 @@ public class MovingCar : MonoBehaviour {
     private void OnTriggerEnter(Collider other){
         if(other.name == "Reference1"){
             endMarker = endMarker2;            
+            startTime = Time.time;
             journeyLength = Vector3.Distance(transform.position, endMarker.position);
         }
 

@@ -46,6 +46,7 @@ public class Rocket : MonoBehaviour {
     }
 
     public void Explode() {
+        fire = false;
         psExplosion.Play();
         StartCoroutine(Exploding());
     }

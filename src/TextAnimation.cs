@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public class TextAnimation : MonoBehaviour {
 
     public Text textObject;
-    private bool colliding = false;
+    private int colliding = 0;
 	
     [SerializeField]
     private bool inGame;
@@ -50,12 +50,12 @@ public class TextAnimation : MonoBehaviour {
 	}
 
     void OnTriggerEnter(Collider other) {
-        // Set by any collider entering and cleared by any collider leaving.
-        colliding = true;
+        // Counts the colliders that overlap, so one leaving does not clear another.
+        colliding++;
     }
 
     void OnTriggerExit(Collider other) {
-        colliding = false;
+        colliding--;
     }
 
     public void Prepare(bool inGame){
@@ -88,7 +88,7 @@ public class TextAnimation : MonoBehaviour {
     }
 
     public bool getColliding() {
-        return colliding;
+        return colliding > 0;
     }
 
     public bool isItInGame() {

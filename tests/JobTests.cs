@@ -40,8 +40,12 @@ public class JobTests : Game
     {
         GameObject car = GameObject.Find("SM_Veh_Car_Sedan_01");
         float farthest = float.MinValue;
+        int reference1 = -1;
         for (int frame = 0; frame < 1000 && car != null; frame++) {
             farthest = System.Math.Max(farthest, car.transform.position.x);
+            // At Reference1 it sets off toward Point2 from rest, not with a jump.
+            if (reference1 < 0 && farthest > -12f) reference1 = frame;
+            if (frame == reference1 + 25) Assert.True(farthest < 20f);
             Player.Frame();
         }
         Assert.True(car == null);
@@ -64,8 +68,10 @@ public class JobTests : Game
     [Fact]
     public void RoundStartsWithThreePlacesInPlay()
     {
-        Run("play", "wait 1");
-        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Missile").Length);
+        Run("play");
+        Drop(-1000f, 900f);
+        Run("wait 1");
+        Assert.Single(GameObject.FindGameObjectsWithTag("Missile"));
         Drop(100f, 1200f);
         Run("continue");
         Assert.Empty(GameObject.FindGameObjectsWithTag("Missile"));
@@ -123,7 +129,9 @@ public class JobTests : Game
     [Fact]
     public void WrapsAroundTheMapEdges()
     {
-        Run("play", "wait 0.1");
+        Run("play");
+        Drop(-1000f, 900f);
+        Run("wait 0.1");
         GameObject missile = GameObject.FindGameObjectsWithTag("Missile")[0];
         float before = missile.transform.localPosition.x;
         Lander.position = new Vector3(5170f, 900f, 0f);
@@ -213,11 +221,14 @@ public class JobTests : Game
     public void SoldiersFireMissilesThatExplodeAndGo()
     {
         Run("play");
+        Drop(-1000f, 900f);
+        Run("wait 0.02");
         GameObject soldier = GameObject.Find("Soldier");
         Rocket rocket = GameObject.FindGameObjectsWithTag("Missile")[0].GetComponent<Rocket>();
         Vector3 aim = (Lander.position - rocket.transform.position).normalized;
         Assert.True(soldier.GetComponent<Animator>().GetBool("Shoot_b"));
         Assert.True(Vector3.Distance(aim, rocket.transform.forward) < 0.01f);
+        Drop(1000f, 1500f);
         Run("wait 9.9");
         Assert.True(rocket.meshRocket.enabled);
         Run("wait 0.2");
@@ -227,6 +238,15 @@ public class JobTests : Game
         Assert.True(rocket != null);
         Run("wait 0.2");
         Assert.True(rocket == null);
+        // On contact it explodes where it is.
+        Drop(-1000f, 900f);
+        Run("wait 0.02");
+        rocket = GameObject.FindGameObjectsWithTag("Missile")[0].GetComponent<Rocket>();
+        Run("wait 5");
+        Assert.False(rocket.meshRocket.enabled);
+        float height = rocket.transform.position.y;
+        Run("wait 1");
+        Assert.Equal(height, rocket.transform.position.y);
     }
 
     [Fact]

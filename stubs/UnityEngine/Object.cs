@@ -207,7 +207,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1f, 1f, 1f);
 
-        // A zero quaternion, which the scripts pass, is taken as no rotation.
+        // Kept normalized, as rotations add up.
         public Quaternion localRotation { get { return local; } set { local = value.Normalized(); } }
 
         // Keeps the world position and rotation, as Unity does.
