@@ -46,6 +46,12 @@ public abstract class Game
         Program.lander.GetComponent<Rigidbody>().velocity = new Vector3(0f, -speed, 0f);
     }
 
+    // Puts the lander at rest in sight of the first soldier, within its shot distance.
+    protected static void DropOverASoldier()
+    {
+        Drop(GameObject.Find("Soldier").transform.position.x, 900f);
+    }
+
     protected static FieldInfo Field(object target, string name)
     {
         return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);

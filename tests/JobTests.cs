@@ -69,7 +69,7 @@ public class JobTests : Game
     public void RoundStartsWithThreePlacesInPlay()
     {
         Run("play");
-        Drop(-1000f, 900f);
+        DropOverASoldier();
         Run("wait 1");
         Assert.Single(GameObject.FindGameObjectsWithTag("Missile"));
         Drop(100f, 1200f);
@@ -130,7 +130,7 @@ public class JobTests : Game
     public void WrapsAroundTheMapEdges()
     {
         Run("play");
-        Drop(-1000f, 900f);
+        DropOverASoldier();
         Run("wait 0.1");
         GameObject missile = GameObject.FindGameObjectsWithTag("Missile")[0];
         float before = missile.transform.localPosition.x;
@@ -221,13 +221,14 @@ public class JobTests : Game
     public void SoldiersFireMissilesThatExplodeAndGo()
     {
         Run("play");
-        Drop(-1000f, 900f);
+        DropOverASoldier();
         Run("wait 0.02");
         GameObject soldier = GameObject.Find("Soldier");
         Rocket rocket = GameObject.FindGameObjectsWithTag("Missile")[0].GetComponent<Rocket>();
         Vector3 aim = (Lander.position - rocket.transform.position).normalized;
         Assert.True(soldier.GetComponent<Animator>().GetBool("Shoot_b"));
         Assert.True(Vector3.Distance(aim, rocket.transform.forward) < 0.01f);
+        // Out of both soldiers' reach, the missile misses and explodes after 10 s.
         Drop(1000f, 1500f);
         Run("wait 9.9");
         Assert.True(rocket.meshRocket.enabled);
@@ -239,7 +240,7 @@ public class JobTests : Game
         Run("wait 0.2");
         Assert.True(rocket == null);
         // On contact it explodes where it is.
-        Drop(-1000f, 900f);
+        DropOverASoldier();
         Run("wait 0.02");
         rocket = GameObject.FindGameObjectsWithTag("Missile")[0].GetComponent<Rocket>();
         Run("wait 5");
