@@ -12,7 +12,7 @@ public class RatioFixer : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         
-        float heightPercent = (float)Screen.height / (float) Screen.width;
+        float heightPercent = (float)Screen.height / Screen.width;
         float height = heightPercent * workWidth;
         // For 1920x1080, 0.5625 × 1280 = 720, giving 1. For 1024x768, 960 / 720 ≈ 1.33.
         float scaleToWidth = height / workHeight;

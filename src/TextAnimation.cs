@@ -72,7 +72,7 @@ public class TextAnimation : MonoBehaviour {
             // 1/16.
             int pointValue = UnityEngine.Random.Range(2, 6);
             if (pointValue >= 5) {
-                pointValue = (int)UnityEngine.Random.Range(2, 6);
+                pointValue = UnityEngine.Random.Range(2, 6);
             }
 
             this.pointValue = pointValue;
@@ -101,7 +101,7 @@ public class TextAnimation : MonoBehaviour {
 
     public void setPointValue(int pointValue, bool inGame) {
         if (textObject == null) {
-            textObject = textObject = gameObject.GetComponent<Text>();
+            textObject = gameObject.GetComponent<Text>();
         }
 
         // When inGame is false this only hides the label; the stored value and the inGame field
