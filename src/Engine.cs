@@ -135,7 +135,7 @@ public class Engine : MonoBehaviour {
             UpdateTimer();
 
             referenceSphere.transform.position = lander.transform.position;
-            distanceFromLanding = LandingPlacesAreFar();
+            distanceFromLanding = DistanceToNearestLandingPlace();
             SetCameraOrthographic(distanceFromLanding);
         }
     }
@@ -149,16 +149,16 @@ public class Engine : MonoBehaviour {
     }
 
     // Calcula a distancia da nave até a landing zone mais próxima, que não simule erro. RaycastDirextion = lander.transform.postion - sphere.transform.position
-    private float LandingPlacesAreFar()
+    private float DistanceToNearestLandingPlace()
     {
-		float landingPlaceFar = float.MaxValue;
+		float nearestDistance = float.MaxValue;
 		for (int i = 0; i < landingPlacesPositions.Length; i++) {
 			Physics.Raycast(referenceSphere.transform.position, landingPlacesPositions[i] - referenceSphere.transform.position, out rHVertical, Mathf.Infinity, esphereMask);
-            if (rHVertical.distance < landingPlaceFar) {
-                landingPlaceFar = rHVertical.distance;
+            if (rHVertical.distance < nearestDistance) {
+                nearestDistance = rHVertical.distance;
             }
         }
-        return landingPlaceFar;
+        return nearestDistance;
     }
 
     private void LandingPlacesInGame()
@@ -267,18 +267,18 @@ public class Engine : MonoBehaviour {
     } 
 
     // Ajusta o zoom da câmera principal, função orthographic
-    void SetCameraOrthographic(float _altitude)
+    void SetCameraOrthographic(float _distance)
     {
-        if (_altitude < 50f) {
+        if (_distance < 50f) {
             return;
         }
 
-        if (_altitude >= cameraClose3) {
+        if (_distance >= cameraClose3) {
             AdjustCamera(cameraSize4);
             if (admobController != null) admobController.HideBanner();
-        } else if (_altitude >= cameraClose2) {
+        } else if (_distance >= cameraClose2) {
             AdjustCamera(cameraSize3);
-        } else if (_altitude >= cameraClose1) {
+        } else if (_distance >= cameraClose1) {
             AdjustCamera(cameraSize2);
             if (admobController != null) admobController.ShowBanner();
         } else {
