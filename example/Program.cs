@@ -195,8 +195,7 @@ public static class Program
         GameObject go = Make("Lander", null, 0f, 1000f);
         go.tag = "Player";
         go.transform.localRotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
-        // CharacterController applies the lander's own gravity.
-        go.AddComponent<Rigidbody>().useGravity = false;
+        go.AddComponent<Rigidbody>();
         Box(go, 20f, 20f, 20f);
         go.AddComponent<ParticleSystem>();
         go.AddComponent<LanderInfo>().txtAltitude = Label("LanderAltitude", go.transform, "", 0f, 20f);

@@ -127,7 +127,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
         static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
         static HashSet<(BoxCollider, BoxCollider)> triggering = new HashSet<(BoxCollider, BoxCollider)>();
 
@@ -166,7 +165,6 @@ namespace UnityEngine
                 BoxCollider[] own = colliders.Where(c => c.gameObject.GetComponentInParent<Rigidbody>() == body).ToArray();
                 BoxCollider[] others = colliders.Except(own).ToArray();
                 if (!body.isKinematic) {
-                    if (body.useGravity) body.velocity += gravity * Time.deltaTime;
                     Vector3 before = body.velocity, step = before * Time.deltaTime;
                     var contacts = (from a in own from b in others where !a.isTrigger && !b.isTrigger && Overlap(a, step, b) select (a, b)).ToArray();
                     if (contacts.Length == 0) {
@@ -244,13 +242,12 @@ namespace UnityEngine
 
     public enum ForceMode { Force = 0, VelocityChange = 2 }
 
-    // A body of mass 1.
+    // A body of mass 1, with no gravity of its own: the lander's script applies it.
     public sealed class Rigidbody : Component
     {
         bool kinematic;
 
         public Vector3 velocity;
-        public bool useGravity = true;
 
         public bool isKinematic {
             get { return kinematic; }
